@@ -803,6 +803,304 @@ namespace SiteTools4
             }
         }
 
+        private enum eViewMode { Simple, Table, Batch }
+
+        private eViewMode eView = eViewMode.Simple;
+        // Set only while lstAxis_MouseClick changes a check.
+        private bool AllowCheck;
+        // The preference formats, by eFieldsIn.
+        private string[] sFormatInOut;
+        private modReport.clsHighLight hlMain = new modReport.clsHighLight();
+        private modPrint.clsWindowPP cWindowPP = new modPrint.clsWindowPP();
+
+        public frmSiteTools()
+        {
+            this.InitializeComponent();
+            modColumns.cPref.ReadIni(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(frmSiteTools).Assembly.Location), "SiteTools4.ini"));
+            this.cmbMethod.Items.AddRange(modSiteTools.cCalcs);
+            this.cmbAllSpecies.Items.AddRange(modSINDEXspecies.cAllSpecies);
+            this.cmbSpecies.Items.AddRange(modSINDEXspecies.cSiteSpecies);
+            bool advanced = modColumns.cPref.SpeciesMode == modSiteTools.eSpecies.Advanced;
+            this.cmbAllSpecies.Visible = !advanced;
+            this.cmbSpecies.Visible = advanced;
+            this.cmbCurve.Visible = advanced;
+            this.cmbCurveGI.Visible = advanced;
+            this.AllowCheck = true;
+            foreach (CheckedListBox lstAxis in new[] { this.lstHeight, this.lstAge, this.lstSite })
+            {
+                foreach (modSiteTools.clsRangeItem item in modColumns.cInteractive.cRange[Conversions.ToInteger(lstAxis.Tag)].items)
+                {
+                    lstAxis.Items.Add(item, item.@checked);
+                }
+            }
+            this.AllowCheck = false;
+            this.cmbMethod.SelectedIndex = 0;
+            this.cmbAllSpecies.SelectedIndex = 0;
+            this.cmbSpecies.SelectedIndex = 0;
+        }
+
+        private void Input_Changed(object sender, EventArgs e)
+        {
+            this.RefreshReport();
+        }
+
+        private void cmbSpecies_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            var siteSpecies = (modSINDEXspecies.clsSiteSpecies)this.cmbSpecies.SelectedItem;
+            this.cmbCurve.Items.Clear();
+            this.cmbCurve.Items.AddRange(siteSpecies.cCurves);
+            this.cmbCurve.SelectedIndex = 0;
+            this.cmbCurveGI.Items.Clear();
+            this.cmbCurveGI.Items.AddRange(siteSpecies.cGICurves);
+            this.cmbCurveGI.SelectedIndex = 0;
+        }
+
+        private void tabsMain_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            this.eView = (eViewMode)this.tabsMain.SelectedIndex;
+            if (this.eView == eViewMode.Batch && modColumns.cBatch.curFileID > -1)
+            {
+                this.DrawBatch();
+            }
+            this.RefreshReport();
+        }
+
+        private static string FieldLabel(modSiteTools.eFieldsIn field)
+        {
+            string name = modSiteTools.sFields[(int)field];
+            if (field == modSiteTools.eFieldsIn.Age)
+            {
+                name = modColumns.cPref.AgeType.sName + " age";
+            }
+            return name + " (" + modSiteTools.sFieldUnits[(int)field] + ")";
+        }
+
+        // An empty or non-numeric input is NaN.
+        private static double ReadValue(string text)
+        {
+            double value;
+            return double.TryParse(text, out value) ? value : double.NaN;
+        }
+
+        private void SetInput(modSiteTools.eFieldsIn field, double value)
+        {
+            switch (field)
+            {
+                case modSiteTools.eFieldsIn.Height:
+                    modColumns.cInteractive.calcHT = value;
+                    break;
+                case modSiteTools.eFieldsIn.Age:
+                    modColumns.cInteractive.calcAG[modColumns.cPref.AgeType.iValue] = value;
+                    break;
+                case modSiteTools.eFieldsIn.SiteIndex:
+                    modColumns.cInteractive.calcSI = value;
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Sets the calculator's labels and shown boxes and copies its inputs into cInteractive.
+        /// </summary>
+        private void UpdateCalcuTable()
+        {
+            var calc = (modSiteTools.clsCalc)this.cmbMethod.SelectedItem;
+            modColumns.clsPref pref = modColumns.cPref;
+            this.sFormatInOut = new[] { pref.sFormatHeight, pref.sFormatAge, pref.sFormatSite, pref.sFormatAge };
+            bool hasY = calc.eInputY != modSiteTools.eFieldsIn.none;
+            bool hasAges = calc.eICalc != modSiteTools.eICalc.YearsToBH;
+            this.lblVar2.Text = FieldLabel(calc.eInputX);
+            this.lblVar1.Text = hasY ? FieldLabel(calc.eInputY) : "";
+            this.lblVar1.Visible = hasY;
+            this.txtVar1.Visible = hasY;
+            this.lblY2BH.Visible = pref.bOverrideY2BH;
+            this.txtY2BH.Visible = pref.bOverrideY2BH;
+            this.lblOut1.Text = FieldLabel(calc.eOutput);
+            this.lblOut2.Text = FieldLabel(modSiteTools.eFieldsIn.Y2BH);
+            this.lblOut3.Text = modSiteTools.cAge[1 - pref.AgeType.iValue].sName + " age (yrs)";
+            this.lblOut2.Visible = hasAges;
+            this.txtOut2.Visible = hasAges;
+            this.lblOut3.Visible = hasAges;
+            this.txtOut3.Visible = hasAges;
+            modColumns.cInteractive.calcConvert = this.chkConvert.Checked;
+            modColumns.cInteractive.calcY2BH = ReadValue(this.txtY2BH.Text);
+            this.SetInput(calc.eInputX, ReadValue(this.txtVar2.Text));
+            if (hasY)
+            {
+                this.SetInput(calc.eInputY, ReadValue(this.txtVar1.Text));
+            }
+        }
+
+        /// <summary>
+        /// Turns results (cInteractive unless given) into report rows: titles, header lines, the
+        /// span header, column headers and data.
+        /// </summary>
+        private void InteractiveToReport(modSiteTools.clsInteractiveResults results = null)
+        {
+            results = results ?? modColumns.cInteractive;
+            modReport.repRows = new modReport.clsRepRow[0];
+            int[] left = { 500, 2500 };
+            int[] width = { 2000, 5500 };
+            modReport.AddRow(new[] { results.Title1 }, new[] { 500 }, new[] { 7500 }, true);
+            modReport.AddRow(new[] { results.Title2 }, new[] { 500 }, new[] { 7500 });
+            for (int k = 0; k <= results.Header.GetUpperBound(1); k++)
+            {
+                modReport.AddRow(new[] { results.Header[0, k], results.Header[1, k] }, left, width);
+            }
+            int cols = results.Cols.Length;
+            if (cols == 0)
+            {
+                return;
+            }
+            left = new int[cols];
+            width = new int[cols];
+            string[] names = new string[cols];
+            for (int c = 0; c < cols; c++)
+            {
+                modReport.clsCol col = results.Cols[c];
+                left[c] = c == 0 ? 500 : left[c - 1] + width[c - 1];
+                width[c] = col.Width;
+                names[c] = col.Units == "" ? col.Name : col.Name + "\r\n(" + col.Units + ")";
+            }
+            modReport.AddRow(new[] { "" }, new[] { 500 }, new[] { 7500 });
+            modReport.AddRow(new[] { results.SpanHeader ?? "" }, new[] { 500 }, new[] { 7500 }, true);
+            modReport.AddRow(names, left, width, true);
+            for (int r = 0; r <= results.Data.GetUpperBound(1); r++)
+            {
+                string[] text = new string[cols];
+                for (int c = 0; c < cols; c++)
+                {
+                    text[c] = c == 0 && results.Data[0, r] == -99999.0 ? "Y2BH" : results.Data[c, r].ToString(results.Cols[c].Format);
+                }
+                modReport.AddRow(text, left, width);
+            }
+        }
+
+        /// <summary>
+        /// Lists the site species that the site index library converts this species to.
+        /// </summary>
+        private void ScanSpeciesConversions(modSINDEXspecies.clsSiteSpecies sp)
+        {
+            sp.ConvertToSpeciesIdx = new int[0];
+            for (int i = 0; i < modSINDEXspecies.cSiteSpecies.Length; i++)
+            {
+                if (i != sp.idx && !double.IsNaN(modSINDEX.calcConvertSite(sp.idx, 20.0, modSINDEXspecies.cSiteSpecies[i].idx)))
+                {
+                    sp.ConvertToSpeciesIdx = (int[])Utils.CopyArray(sp.ConvertToSpeciesIdx, new int[sp.ConvertToSpeciesIdx.Length + 1]);
+                    sp.ConvertToSpeciesIdx[sp.ConvertToSpeciesIdx.Length - 1] = i;
+                }
+            }
+            sp.Scanned = true;
+        }
+
+        private void OpenBatch_Click(object sender, EventArgs e)
+        {
+            using (var dia = new OpenFileDialog { Filter = "Batch files (*.csv)|*.csv" })
+            {
+                if (dia.ShowDialog() == DialogResult.OK)
+                {
+                    this.OpenBatchFile(dia.FileName);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Reads a comma-separated batch file whose header names the calculator's input fields,
+        /// makes it the current batch file and shows its first results.
+        /// </summary>
+        private void OpenBatchFile(string fileName)
+        {
+            var calc = (modSiteTools.clsCalc)this.cmbMethod.SelectedItem;
+            string[] lines = Array.FindAll(System.IO.File.ReadAllLines(fileName), l => l.Trim() != "");
+            var file = new modColumns.clsBatchFile { Name = System.IO.Path.GetFileName(fileName) };
+            file.Fields = lines.Length > 0 ? Array.ConvertAll(lines[0].Split(','), f => f.Trim()) : new string[0];
+            file.Rows = new string[Math.Max(lines.Length - 1, 0)][];
+            for (int r = 0; r < file.Rows.Length; r++)
+            {
+                file.Rows[r] = lines[r + 1].Split(',');
+            }
+            foreach (modSiteTools.eFieldsIn field in new[] { calc.eInputX, calc.eInputY })
+            {
+                if (field != modSiteTools.eFieldsIn.none && Array.FindIndex(file.Fields, f => string.Equals(f, modSiteTools.sFields[(int)field], StringComparison.OrdinalIgnoreCase)) < 0)
+                {
+                    MessageBox.Show("The batch file needs a column named " + modSiteTools.sFields[(int)field] + ".");
+                    return;
+                }
+            }
+            modColumns.cBatch.cFiles = (modColumns.clsBatchFile[])Utils.CopyArray(modColumns.cBatch.cFiles, new modColumns.clsBatchFile[modColumns.cBatch.cFiles.Length + 1]);
+            modColumns.cBatch.curFileID = modColumns.cBatch.cFiles.Length - 1;
+            modColumns.cBatch.cFiles[modColumns.cBatch.curFileID] = file;
+            this.CalcBatch(modColumns.cPref, true, modColumns.cBatch.curFileID);
+            this.tabsMain.SelectedIndex = 2;
+            this.DrawBatch();
+        }
+
+        /// <summary>
+        /// Runs the calculator on each row of a batch file (the first 20 when partial), with the
+        /// current species and curves, into the file's results.
+        /// </summary>
+        private void CalcBatch(modColumns.clsPref pref, bool partial, int id)
+        {
+            this.UpdateCalcuTable();
+            modColumns.clsBatchFile file = modColumns.cBatch.cFiles[id];
+            var calc = (modSiteTools.clsCalc)this.cmbMethod.SelectedItem;
+            modSiteTools.clsInteractiveResults cInteractive = modColumns.cInteractive;
+            var results = new modSiteTools.clsInteractiveResults();
+            int rows = file.Rows.Length;
+            file.OutputPartial = partial && rows > 20;
+            if (file.OutputPartial)
+            {
+                rows = 20;
+            }
+            int outCol = file.Fields.Length;
+            int[] fieldOf = Array.ConvertAll(file.Fields, f => Array.FindIndex(modSiteTools.sFields, n => string.Equals(n, f, StringComparison.OrdinalIgnoreCase)));
+            results.Cols = new modReport.clsCol[outCol + 1];
+            for (int c = 0; c < outCol; c++)
+            {
+                results.Cols[c] = fieldOf[c] < 0 ? new modReport.clsCol(file.Fields[c], "", "0.###", 900) : new modReport.clsCol(file.Fields[c], modSiteTools.sFieldUnits[fieldOf[c]], this.sFormatInOut[fieldOf[c]], 900);
+            }
+            results.Cols[outCol] = new modReport.clsCol(modSiteTools.sFields[(int)calc.eOutput], modSiteTools.sFieldUnits[(int)calc.eOutput], this.sFormatInOut[(int)calc.eOutput], 900);
+            results.Data = new double[outCol + 1, rows];
+            eViewMode view = this.eView;
+            this.eView = eViewMode.Simple;
+            for (int r = 0; r < rows; r++)
+            {
+                cInteractive.calcHT = double.NaN;
+                cInteractive.calcSI = double.NaN;
+                cInteractive.calcAG = new[] { double.NaN, double.NaN };
+                for (int c = 0; c < outCol; c++)
+                {
+                    double value;
+                    results.Data[c, r] = c < file.Rows[r].Length && double.TryParse(file.Rows[r][c].Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value) ? value : double.NaN;
+                    if (fieldOf[c] >= 0)
+                    {
+                        this.SetInput((modSiteTools.eFieldsIn)fieldOf[c], results.Data[c, r]);
+                    }
+                }
+                // The calculator's own run gives the result that txtOut1 shows.
+                this.CalcCalcuTable();
+                results.Data[outCol, r] = ReadValue(this.txtOut1.Text);
+            }
+            this.eView = view;
+            results.Title1 = cInteractive.Title1;
+            results.Title2 = cInteractive.Title2;
+            results.SpanHeader = modSiteTools.sFields[(int)calc.eOutput] + " by batch row";
+            for (int k = 0; k <= cInteractive.Header.GetUpperBound(1) && cInteractive.Header[0, k] != "Calculator:"; k++)
+            {
+                results.AddHeader(cInteractive.Header[0, k], cInteractive.Header[1, k]);
+            }
+            results.AddHeader("Calculator:", calc.ToString());
+            results.AddHeader("Batch file:", file.Name);
+            results.AddHeader("Rows:", file.OutputPartial ? rows + " of " + file.Rows.Length + " (all rows are saved)" : rows.ToString());
+            file.Results = results;
+        }
+
+        private void DrawBatch()
+        {
+            this.InteractiveToReport(modColumns.cBatch.cFiles[modColumns.cBatch.curFileID].Results);
+            PictureBox picture = this.picReport;
+            modSiteTools.ReportToPic(ref modReport.reptB, ref modReport.reptG, ref picture, ref modReport.cColor[modReport.GetColorID("ScreenColour")].C, this.hlMain);
+        }
+
         internal void CopyFolder(string FromPath, string ToPath, string Pattern = "*.*")
         {
             // Copying happens only when the target is missing and the source exists. It covers top
