@@ -746,7 +746,7 @@ namespace Plotsy {
 			// Deleting and saving a template only needs a template selection. They do not need a
 			// data source.
 			this.tscDeleteGraphTemplate.Enabled = this.lstGraphTemplate.SelectedIndex > -1;
-			this.tscDeleteGraphTemplate.Enabled = this.lstGraphTemplate.SelectedIndex > -1;
+			this.tscSaveGraphTemplate.Enabled = this.lstGraphTemplate.SelectedIndex > -1;
 			this.tsmSaveGraphTemplate.Enabled = this.lstGraphTemplate.SelectedIndex > -1;
 			// These data-source commands depend only on lstDataSource having a selection,
 			// independent of the template list.
@@ -798,6 +798,343 @@ namespace Plotsy {
 			if (this.cmbLayout.SelectedIndex == -1 & this.cmbLayout.Items.Count > 0) {
 				this.cmbLayout.SelectedIndex = 0;
 			}
+		}
+
+		private global::System.IO.FileSystemWatcher watcher;
+
+		// The dialogs the commands ask through: a text (prompt, default), a choice from a list
+		// (title, items, chosen, several) and a standard dialog. Tests answer in a user's place.
+		internal global::System.Func<string, string, string> AskText = (prompt, value) => global::Microsoft.VisualBasic.Interaction.InputBox(prompt, modPLOTSY.ProgName, value);
+		internal global::System.Func<string, string[], int[], bool, int[]> AskPick = PickList;
+		internal global::System.Func<global::System.Windows.Forms.CommonDialog, bool> AskDialog = d => d.ShowDialog() == global::System.Windows.Forms.DialogResult.OK;
+
+		public frmPLOTSY() {
+			this.InitializeComponent();
+			global::System.IO.Directory.CreateDirectory(modPLOTSY.pathUser);
+		}
+
+		/// <summary>
+		/// A small window that lists items to choose from. Returns the chosen indices, or null
+		/// when cancelled.
+		/// </summary>
+		private static int[] PickList(string title, string[] items, int[] chosen, bool several) {
+			using (var frm = new global::System.Windows.Forms.Form { Text = title, Width = 300, Height = 360, StartPosition = global::System.Windows.Forms.FormStartPosition.CenterParent }) {
+				var lst = new global::System.Windows.Forms.CheckedListBox { Dock = global::System.Windows.Forms.DockStyle.Fill, CheckOnClick = true };
+				var ok = new global::System.Windows.Forms.Button { Text = "OK", Dock = global::System.Windows.Forms.DockStyle.Bottom, DialogResult = global::System.Windows.Forms.DialogResult.OK };
+				lst.Items.AddRange(items);
+				foreach (int i in chosen) {
+					lst.SetItemChecked(i, true);
+				}
+				if (!several) {
+					lst.ItemCheck += (s, e) => {
+						foreach (int i in lst.CheckedIndices) {
+							if (i != e.Index) {
+								lst.SetItemChecked(i, false);
+							}
+						}
+					};
+				}
+				frm.Controls.AddRange(new global::System.Windows.Forms.Control[] { lst, ok });
+				frm.AcceptButton = ok;
+				if (frm.ShowDialog() != global::System.Windows.Forms.DialogResult.OK || (!several && lst.CheckedIndices.Count == 0)) {
+					return null;
+				}
+				return global::System.Linq.Enumerable.ToArray(global::System.Linq.Enumerable.Cast<int>(lst.CheckedIndices));
+			}
+		}
+
+		private modPLOTSY.clsDataSource SelectedSource {
+			get { return (modPLOTSY.clsDataSource)this.lstDataSource.SelectedItem; }
+		}
+
+		private modPLOTSY.clsGraph SelectedGraph {
+			get { return this.lstGraphTemplate.SelectedIndex > -1 ? modPLOTSY.Graph[this.lstGraphTemplate.SelectedIndex] : null; }
+		}
+
+		/// <summary>
+		/// Brings lstGraphTemplate in line with Graph, selects template i and redraws.
+		/// </summary>
+		private void RefreshGraph(int i) {
+			this.lstGraphTemplate.Items.Clear();
+			this.lstGraphTemplate.Items.AddRange(modPLOTSY.Graph);
+			this.lstGraphTemplate.SelectedIndex = global::System.Math.Min(i, modPLOTSY.Graph.Length - 1);
+			this.EnableButtons();
+			this.Panel1.Invalidate();
+		}
+
+		private void lstDataSource_SelectedIndexChanged(object sender, global::System.EventArgs e) {
+			this.EnableButtons();
+			this.Panel1.Invalidate();
+		}
+
+		private void lstGraphTemplate_SelectedIndexChanged(object sender, global::System.EventArgs e) {
+			this.EnableButtons();
+			this.Panel1.Invalidate();
+		}
+
+		private void Panel1_Paint(object sender, global::System.Windows.Forms.PaintEventArgs e) {
+			if (this.SelectedSource != null && this.SelectedGraph != null) {
+				modPLOTSY.DrawGraph(e.Graphics, this.Panel1.ClientRectangle, this.SelectedSource, this.SelectedGraph);
+			}
+		}
+
+		private void lstGraphTemplate_DrawItem(object sender, global::System.Windows.Forms.DrawItemEventArgs e) {
+			e.DrawBackground();
+			if (e.Index > -1 && e.Index < modPLOTSY.Graph.Length) {
+				global::System.Windows.Forms.TextRenderer.DrawText(e.Graphics, modPLOTSY.Graph[e.Index].name, e.Font, e.Bounds, e.ForeColor, global::System.Windows.Forms.TextFormatFlags.Left);
+			}
+			e.DrawFocusRectangle();
+		}
+
+		private void lstGraphTemplate_MouseDown(object sender, global::System.Windows.Forms.MouseEventArgs e) {
+			// A right click selects the template under the mouse before its menu opens.
+			int i = this.lstGraphTemplate.IndexFromPoint(e.Location);
+			if (e.Button == global::System.Windows.Forms.MouseButtons.Right && i > -1) {
+				this.lstGraphTemplate.SelectedIndex = i;
+			}
+		}
+
+		private void cmdGraphTypeNew_Click(object sender, global::System.EventArgs e) {
+			modPLOTSY.clsDataSource src = this.SelectedSource;
+			if (src == null) {
+				return;
+			}
+			var g = new modPLOTSY.clsGraph { name = src.Description, XCol = src.ColNames[0], YCols = global::System.Linq.Enumerable.ToArray(global::System.Linq.Enumerable.Skip(src.ColNames, 1)) };
+			modPLOTSY.Graph = global::System.Linq.Enumerable.ToArray(global::System.Linq.Enumerable.Concat(modPLOTSY.Graph, new[] { g }));
+			this.RefreshGraph(modPLOTSY.Graph.Length - 1);
+			this.EditGraphTemplate(sender, e);
+		}
+
+		/// <summary>
+		/// Asks for the selected template's name, X column and theme.
+		/// </summary>
+		private void EditGraphTemplate(object sender, global::System.EventArgs e) {
+			modPLOTSY.clsGraph g = this.SelectedGraph;
+			if (g == null || this.SelectedSource == null) {
+				return;
+			}
+			string name = this.AskText("Template name", g.name);
+			if (name == "") {
+				return;
+			}
+			string[] cols = this.SelectedSource.ColNames;
+			int[] x = this.AskPick("X column", cols, new[] { global::System.Math.Max(0, global::System.Array.IndexOf(cols, g.XCol)) }, false);
+			string[] themes = global::System.Linq.Enumerable.ToArray(global::System.Linq.Enumerable.Concat(new[] { "(none)" }, global::System.Linq.Enumerable.Select(modPLOTSY.Themes, t => t.name)));
+			int[] theme = this.AskPick("Theme", themes, new[] { g.defThemeColID + 1 }, false);
+			g.name = name;
+			if (x != null) {
+				g.XCol = cols[x[0]];
+			}
+			if (theme != null) {
+				g.defThemeColID = theme[0] - 1;
+			}
+			this.RefreshGraph(this.lstGraphTemplate.SelectedIndex);
+		}
+
+		private void tsmGraphTempDelete_Click(object sender, global::System.EventArgs e) {
+			int i = this.lstGraphTemplate.SelectedIndex;
+			if (i > -1) {
+				modPLOTSY.Graph = global::System.Linq.Enumerable.ToArray(global::System.Linq.Enumerable.Where(modPLOTSY.Graph, (g, n) => n != i));
+				this.RefreshGraph(i);
+			}
+		}
+
+		private void tsmSaveGraphTemplate_Click(object sender, global::System.EventArgs e) {
+			modPLOTSY.clsGraph g = this.SelectedGraph;
+			var dia = new global::System.Windows.Forms.SaveFileDialog { Filter = "PLOTSY Graph Template (*.grt)|*.grt", InitialDirectory = modPLOTSY.pathUser, FileName = g.name + ".grt" };
+			if (this.AskDialog(dia)) {
+				global::System.IO.File.WriteAllText(dia.FileName, modPLOTSY.GraphTemplateText(g));
+			}
+		}
+
+		private void tscSeries_Click(object sender, global::System.EventArgs e) {
+			modPLOTSY.clsGraph g = this.SelectedGraph;
+			string[] cols = this.SelectedSource.ColNames;
+			int[] picked = this.AskPick("Series", cols, global::System.Linq.Enumerable.ToArray(global::System.Linq.Enumerable.Where(global::System.Linq.Enumerable.Select(g.YCols, c => global::System.Array.IndexOf(cols, c)), i => i > -1)), true);
+			if (picked != null) {
+				g.YCols = global::System.Linq.Enumerable.ToArray(global::System.Linq.Enumerable.Select(picked, i => cols[i]));
+				this.Panel1.Invalidate();
+			}
+		}
+
+		private void tscThemes_Click(object sender, global::System.EventArgs e) {
+			modPLOTSY.clsGraph g = this.SelectedGraph;
+			int[] picked = this.AskPick("Theme", global::System.Linq.Enumerable.ToArray(global::System.Linq.Enumerable.Select(modPLOTSY.Themes, t => t.name)), new[] { g.defThemeColID }, false);
+			if (picked != null) {
+				g.defThemeColID = picked[0];
+				this.Panel1.Invalidate();
+			}
+		}
+
+		private void tsmEditStyles_Click(object sender, global::System.EventArgs e) {
+			string[] names = new string[modPLOTSY.Styles.Length];
+			for (int i = 0; i < names.Length; i++) {
+				names[i] = "Series " + (i + 1) + " (" + modPLOTSY.Styles[i].Name + ")";
+			}
+			int[] picked = this.AskPick("Style", names, new[] { 0 }, false);
+			if (picked != null) {
+				var dia = new global::System.Windows.Forms.ColorDialog { Color = modPLOTSY.Styles[picked[0]] };
+				if (this.AskDialog(dia)) {
+					modPLOTSY.Styles[picked[0]] = dia.Color;
+					this.Panel1.Invalidate();
+				}
+			}
+		}
+
+		private void tscRenameRunDescription_Click(object sender, global::System.EventArgs e) {
+			modPLOTSY.clsDataSource src = this.SelectedSource;
+			string text = this.AskText("Description", src.Description);
+			if (text != "") {
+				src.Description = text;
+				this.lstDataSource.Items[this.lstDataSource.SelectedIndex] = src;
+				this.Panel1.Invalidate();
+			}
+		}
+
+		private void tscDeleteRunData_Click(object sender, global::System.EventArgs e) {
+			this.lstDataSource.Items.Remove(this.SelectedSource);
+			this.EnableButtons();
+			this.Panel1.Invalidate();
+		}
+
+		private void cmdViewData_Click(object sender, global::System.EventArgs e) {
+			modPLOTSY.clsDataSource src = this.SelectedSource;
+			var grid = new global::System.Windows.Forms.DataGridView { Dock = global::System.Windows.Forms.DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false };
+			foreach (string col in src.ColNames) {
+				grid.Columns.Add(col, col);
+			}
+			foreach (double[] row in src.Rows) {
+				grid.Rows.Add(global::System.Linq.Enumerable.ToArray(global::System.Linq.Enumerable.Cast<object>(row)));
+			}
+			var frm = new global::System.Windows.Forms.Form { Text = src.Description, Width = 600, Height = 400 };
+			frm.Controls.Add(grid);
+			frm.Show(this);
+		}
+
+		private void tsmImportData_Click(object sender, global::System.EventArgs e) {
+			var dia = new global::System.Windows.Forms.OpenFileDialog { Filter = "Comma-separated data (*.csv)|*.csv" };
+			if (this.AskDialog(dia)) {
+				// The file name becomes the description, the header row the column names.
+				string text = global::System.IO.Path.GetFileNameWithoutExtension(dia.FileName) + "\n" + global::System.IO.File.ReadAllText(dia.FileName).Replace(",", "\t");
+				modPLOTSY.LoadDataSource(modPLOTSY.GetDataSource(dia.FileName, this.lstDataSource, text));
+			}
+		}
+
+		private void tsmMonitorFolder_Click(object sender, global::System.EventArgs e) {
+			if (this.watcher != null) {
+				this.watcher.Dispose();
+				this.watcher = null;
+			} else {
+				var dia = new global::System.Windows.Forms.FolderBrowserDialog();
+				if (this.AskDialog(dia)) {
+					this.watcher = new global::System.IO.FileSystemWatcher(dia.SelectedPath, "*.tdt") { SynchronizingObject = this };
+					this.watcher.Created += this.watcher_Changed;
+					this.watcher.Changed += this.watcher_Changed;
+					this.watcher.EnableRaisingEvents = true;
+				}
+			}
+			this.tsmMonitorFolder.Checked = this.watcher != null;
+			this.tsbMonitorFolder.Checked = this.watcher != null;
+		}
+
+		private void watcher_Changed(object sender, global::System.IO.FileSystemEventArgs e) {
+			string text;
+			try {
+				text = global::System.IO.File.ReadAllText(e.FullPath);
+			} catch (global::System.IO.IOException) {
+				// Still being written: a later event reads it.
+				return;
+			}
+			// A file only partly written yet is left for the next event.
+			if (text.Split('\n').Length > 2) {
+				modPLOTSY.LoadDataSource(modPLOTSY.GetDataSource(e.FullPath, this.lstDataSource, text));
+				this.Panel1.Invalidate();
+			}
+		}
+
+		private void tsPageSetup_Click(object sender, global::System.EventArgs e) {
+			this.AskDialog(new global::System.Windows.Forms.PageSetupDialog { Document = this.prnGraph });
+		}
+
+		private void prnGraph_PrintPage(object sender, global::System.Drawing.Printing.PrintPageEventArgs e) {
+			modPLOTSY.DrawGraph(e.Graphics, e.MarginBounds, this.SelectedSource, this.SelectedGraph);
+		}
+
+		private void tsmPrintGraph_Click(object sender, global::System.EventArgs e) {
+			if (this.AskDialog(new global::System.Windows.Forms.PrintDialog { Document = this.prnGraph, UseEXDialog = true })) {
+				this.prnGraph.Print();
+			}
+		}
+
+		private void tsmPrintPreview_Click(object sender, global::System.EventArgs e) {
+			using (var frm = new global::System.Windows.Forms.PrintPreviewDialog { Document = this.prnGraph }) {
+				frm.ShowDialog(this);
+			}
+		}
+
+		private void tsmSaveGraph_Click(object sender, global::System.EventArgs e) {
+			modPLOTSY.clsDataSource src = this.SelectedSource;
+			var dia = new global::System.Windows.Forms.SaveFileDialog { Filter = "PLOTSY Graph (*.gph)|*.gph", InitialDirectory = modPLOTSY.pathUser };
+			if (this.AskDialog(dia)) {
+				global::System.IO.File.WriteAllText(dia.FileName, src.Description + "\r\n" + modPLOTSY.DataText(src, "\t") + "[Graph]\r\n" + modPLOTSY.GraphTemplateText(this.SelectedGraph));
+			}
+		}
+
+		private void tsmExportGraph_Click(object sender, global::System.EventArgs e) {
+			var dia = new global::System.Windows.Forms.SaveFileDialog { Filter = "PNG image (*.png)|*.png" };
+			if (this.AskDialog(dia)) {
+				using (var bmp = new global::System.Drawing.Bitmap(this.Panel1.Width, this.Panel1.Height)) {
+					using (var gr = global::System.Drawing.Graphics.FromImage(bmp)) {
+						modPLOTSY.DrawGraph(gr, new global::System.Drawing.Rectangle(0, 0, bmp.Width, bmp.Height), this.SelectedSource, this.SelectedGraph);
+					}
+					bmp.Save(dia.FileName, global::System.Drawing.Imaging.ImageFormat.Png);
+				}
+			}
+		}
+
+		private void tsmExportData_Click(object sender, global::System.EventArgs e) {
+			var dia = new global::System.Windows.Forms.SaveFileDialog { Filter = "Comma-separated data (*.csv)|*.csv" };
+			if (this.AskDialog(dia)) {
+				global::System.IO.File.WriteAllText(dia.FileName, modPLOTSY.DataText(this.SelectedSource, ","));
+			}
+		}
+
+		private void tsmCopy_Click(object sender, global::System.EventArgs e) {
+			global::System.Windows.Forms.Clipboard.SetText(modPLOTSY.DataText(this.SelectedSource, "\t"));
+		}
+
+		private void timStart_Tick(object sender, global::System.EventArgs e) {
+			this.timStart.Enabled = false;
+			modPLOTSY.LoadLayouts();
+			this.RefreshLayout();
+			this.EnableButtons();
+		}
+
+		private void cmbLayout_SelectedIndexChanged(object sender, global::System.EventArgs e) {
+			if (this.cmbLayout.SelectedIndex > -1 && this.cmbLayout.SelectedIndex < modPLOTSY.Layouts.Length) {
+				modPLOTSY.clsLayout layout = modPLOTSY.Layouts[this.cmbLayout.SelectedIndex];
+				this.Size = new global::System.Drawing.Size(layout.width, layout.height);
+				this.pnlLeft.Width = layout.listWidth;
+			}
+		}
+
+		/// <summary>
+		/// Stores the window's present layout under a name, replacing one of that name.
+		/// </summary>
+		private void tsmSaveScreenLayoutDefaults_Click(object sender, global::System.EventArgs e) {
+			string name = this.AskText("Layout name", "Default");
+			if (name == "") {
+				return;
+			}
+			var layout = new modPLOTSY.clsLayout { name = name, width = this.Width, height = this.Height, listWidth = this.pnlLeft.Width };
+			int i = global::System.Array.FindIndex(modPLOTSY.Layouts, l => l.name == name);
+			if (i < 0) {
+				modPLOTSY.Layouts = global::System.Linq.Enumerable.ToArray(global::System.Linq.Enumerable.Concat(modPLOTSY.Layouts, new[] { layout }));
+			} else {
+				modPLOTSY.Layouts[i] = layout;
+			}
+			modPLOTSY.SaveLayouts();
+			this.RefreshLayout();
 		}
 	}
 }
