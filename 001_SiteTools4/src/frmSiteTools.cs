@@ -816,7 +816,7 @@ namespace SiteTools4
         public frmSiteTools()
         {
             this.InitializeComponent();
-            modColumns.cPref.ReadIni(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(frmSiteTools).Assembly.Location), "SiteTools4.ini"));
+            modColumns.cPref.ReadIni(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SiteTools4.ini"));
             this.cmbMethod.Items.AddRange(modSiteTools.cCalcs);
             this.cmbAllSpecies.Items.AddRange(modSINDEXspecies.cAllSpecies);
             this.cmbSpecies.Items.AddRange(modSINDEXspecies.cSiteSpecies);
