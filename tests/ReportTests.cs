@@ -80,6 +80,9 @@ public class ReportTests
             var last = modReport.repRows.Last();
             Assert.Equal((last.Top + last.Height) / heightLot + 1, preview.GetPreviewPageInfo().Length);
             Assert.True(preview.GetPreviewPageInfo().Length > 1);
+            // The title row, half an inch down, lands there on the page image (100 dots an inch).
+            var page = (System.Drawing.Bitmap)preview.GetPreviewPageInfo()[0].Image;
+            Assert.Contains(Enumerable.Range(0, 300 * 30), i => page.GetPixel(40 + i % 300, 50 + i / 300).R < 100);
             Assert.Equal(0, modPrint.PrinterRow);
             Assert.Equal(0, modPrint.PrinterAreaTop);
             // Each page starts at the first row whose Top is past the pages before it.

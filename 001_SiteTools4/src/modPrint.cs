@@ -17,6 +17,10 @@ namespace SiteTools4
         /// </summary>
         public static int PrintReport(Graphics g, int heightLot, int dx, int dy, int row, string docName)
         {
+            // The page is in 1/1000 inch (PageScale 0.1 of 1/100 inch). libgdiplus draws nothing
+            // under a PageScale other than 1, so the same scale comes from a transform.
+            g.PageScale = 1f;
+            g.ScaleTransform(0.1f, 0.1f);
             int next = modReport.DrawRows(g, row, PrinterAreaTop, heightLot, dx, dy);
             using (var font = new Font("Arial", 110f, GraphicsUnit.World))
             {

@@ -115,6 +115,7 @@ namespace SiteTools4
         {
             using (var font = new Font("Arial", 125f, GraphicsUnit.World))
             using (var bold = new Font("Arial", 125f, FontStyle.Bold, GraphicsUnit.World))
+            using (var noClip = new StringFormat(StringFormatFlags.NoClip))
             {
                 while (row < repRows.Length && repRows[row].Top < (long)areaTop + areaHeight)
                 {
@@ -122,7 +123,7 @@ namespace SiteTools4
                     for (int c = 0; c < r.Text.Length; c++)
                     {
                         var rect = new RectangleF(r.Left[c] + dx, r.Top - areaTop + dy, r.Width[c], r.Height);
-                        g.DrawString(r.Text[c], r.Bold ? bold : font, Brushes.Black, rect);
+                        g.DrawString(r.Text[c], r.Bold ? bold : font, Brushes.Black, rect, noClip);
                     }
                     row++;
                 }
