@@ -1067,7 +1067,7 @@ namespace Plotsy {
 		}
 
 		private void tsmPrintPreview_Click(object sender, global::System.EventArgs e) {
-			using (var frm = new global::System.Windows.Forms.PrintPreviewDialog { Document = this.prnGraph }) {
+			using (var frm = new global::System.Windows.Forms.PrintPreviewDialog { Document = this.prnGraph, Text = "Print Preview" }) {
 				frm.ShowDialog(this);
 			}
 		}
