@@ -158,6 +158,19 @@ public class SiteToolsTests
             Assert.Equal(ranges[2].Values.Length, modColumns.cInteractive.Data.GetLength(1));
             Calc(frm, 5, "");
             Assert.Equal(2, modColumns.cInteractive.Cols.Length);
+            // A lookup that yields no curve still builds the table, with no values.
+            var lookups = modSINDEXspecies.cAllSpecies[0].cSpecCurve;
+            var lookup = lookups[0, 0];
+            lookups[0, 0] = new modSINDEXspecies.clsSpecCurve { cSpec = lookup.cSpec };
+            try
+            {
+                Calc(frm, 1, "");
+            }
+            finally
+            {
+                lookups[0, 0] = lookup;
+            }
+            Assert.Equal("n/a", Report("SI Curve:"));
         }
     }
 
@@ -216,6 +229,22 @@ public class SiteToolsTests
             Calc(frm, 1, "60", "25", 6);
             Assert.Equal("White spruce", Report("Curves Developed For:"));
             Assert.Equal("Interior", Report("Location:"));
+            // A lookup with a curve but no site species, converting as well.
+            var lookups = modSINDEXspecies.cAllSpecies[6].cSpecCurve;
+            var lookup = lookups[0, 1];
+            lookups[0, 1] = new modSINDEXspecies.clsSpecCurve { cCurv = lookup.cCurv };
+            Priv.Get<CheckBox>(frm, "chkConvert").Checked = true;
+            try
+            {
+                Calc(frm, 1, "60", "25", 6);
+            }
+            finally
+            {
+                lookups[0, 1] = lookup;
+            }
+            Assert.Equal("not specified", Report("Curves Developed For:"));
+            Assert.Equal(modSINDEX.calcHeight(lookup.cCurv.cidx, 25, 60, modSINDEX.calcY2BH(lookup.cCurv.cidx, 25), AgeType.Total).ToString("0.00"), Out(frm, 1));
+            Priv.Get<CheckBox>(frm, "chkConvert").Checked = false;
 
             Pref.AgeType = modSiteTools.cAge[1];
             Pref.SiteIndexEstMeth = modSINDEX.eEstimate.Direct;

@@ -49,7 +49,8 @@ namespace SiteTools4
                         curveGI = allSpecies.cSpecCurve[modColumns.cPref.Rgn.iValue, modColumns.cPref.Loc.iValue].cGI;
                     }
                     seedlings = allSpecies.cSeedling;
-                    siteSeedlings = siteSpecies.cSeedling;
+                    // The lookup may have no site species, which the header reports as not specified.
+                    siteSeedlings = siteSpecies?.cSeedling;
                 }
                 double height = 0.0;
                 double age = 0.0;
@@ -275,7 +276,7 @@ namespace SiteTools4
                         cInteractive.AddHeader(lblOut3.Text, txtOut3.Text);
                     }
                     this.lstConversions.Items.Clear();
-                    if (cInteractive.calcConvert)
+                    if (cInteractive.calcConvert && siteSpecies is object)
                     {
                         // Conversion targets are scanned on first use and then cached on the
                         // species.
@@ -380,9 +381,13 @@ namespace SiteTools4
                     // across the table.
                     double[] y2bhBySite = new double[cInteractive.cRange[2].Values.GetUpperBound(0) + 1];
                     int lastSite = cInteractive.cRange[2].Values.GetUpperBound(0);
-                    for (int i = 0; i <= lastSite; i++)
+                    // With no curve nothing is calculated, as the curve test below decides.
+                    if (curve is object)
                     {
-                        y2bhBySite[i] = modSINDEX.calcY2BH(curve.cidx, cInteractive.cRange[2].Values[i]);
+                        for (int i = 0; i <= lastSite; i++)
+                        {
+                            y2bhBySite[i] = modSINDEX.calcY2BH(curve.cidx, cInteractive.cRange[2].Values[i]);
+                        }
                     }
 
                     // Begin calculating the table
