@@ -124,6 +124,12 @@ public class PlotsyTests
             Assert.True(Enabled(frm, "tscSaveGraphTemplate"));
             Assert.True(Enabled(frm, "tscDeleteGraphTemplate"));
             Assert.False(Enabled(frm, "tsmPrintGraph"));
+            // A list entry past the end of Graph enables nothing and draws nothing.
+            var lstGraphTemplate = Priv.Get<ListBox>(frm, "lstGraphTemplate");
+            Priv.Get<ListBox>(frm, "lstDataSource").SelectedIndex = 0;
+            lstGraphTemplate.SelectedIndex = lstGraphTemplate.Items.Add("extra");
+            Assert.False(Enabled(frm, "tsmEditGraphType"));
+            Paint(frm);
         }
     }
 

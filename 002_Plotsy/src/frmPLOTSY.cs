@@ -655,53 +655,54 @@ namespace Plotsy {
 
 			// The dialog starts in the user path held by modPLOTSY.
 			frm.InitialDirectory = modPLOTSY.pathUser;
-			if (frm.ShowDialog() == global::System.Windows.Forms.DialogResult.OK) {
-				{
-					var withBlock = frm;
-					int i;
-					var _size = withBlock.FileNames.Length - 1;
-					// FileNames is walked in the order the dialog returns it. With Multiselect
-					// this can hold several paths, and with a single pick it holds one.
-					for (i = 0; i <= _size; i++) {
-						string f = withBlock.FileNames[i];
-						// This switches on the filter the user had selected when the dialog
-						// closed, not on the filter the dialog opened with. Changing the filter
-						// inside the dialog therefore changes how every chosen file is loaded,
-						// whatever its extension.
-						switch (frm.FilterIndex) {
-							// A graph file is read twice: first as a data source into
-							// lstDataSource, then as a graph template from the same path.
-							case 1:
-								src = modPLOTSY.GetDataSource(f, this.lstDataSource, null);
-								// LoadDataSource is called before the null test, so it must cope
-								// with a null source.
-								modPLOTSY.LoadDataSource(src);
-								if (src == null) {
-									// This break only leaves the switch. The loop goes on with the
-									// next file, and the template step is skipped just for this
-									// one.
-									break;
-								}
+			try {
+				if (frm.ShowDialog() == global::System.Windows.Forms.DialogResult.OK) {
+					{
+						var withBlock = frm;
+						int i;
+						var _size = withBlock.FileNames.Length - 1;
+						// FileNames is walked in the order the dialog returns it. With Multiselect
+						// this can hold several paths, and with a single pick it holds one.
+						for (i = 0; i <= _size; i++) {
+							string f = withBlock.FileNames[i];
+							// This switches on the filter the user had selected when the dialog
+							// closed, not on the filter the dialog opened with. Changing the filter
+							// inside the dialog therefore changes how every chosen file is loaded,
+							// whatever its extension.
+							switch (frm.FilterIndex) {
+								// A graph file is read twice: first as a data source into
+								// lstDataSource, then as a graph template from the same path.
+								case 1:
+									src = modPLOTSY.GetDataSource(f, this.lstDataSource, null);
+									// LoadDataSource is called before the null test, so it must cope
+									// with a null source.
+									modPLOTSY.LoadDataSource(src);
+									if (src == null) {
+										// This break only leaves the switch. The loop goes on with the
+										// next file, and the template step is skipped just for this
+										// one.
+										break;
+									}
 
-								// iGraph is overwritten for each file, so after a multi-file open
-								// only the last loaded graph is shown.
-								iGraph = modPLOTSY.LoadGraphTemplate(f);
-								break;
-							case 2:
-								src = modPLOTSY.GetDataSource(f, this.lstDataSource, null);
-								modPLOTSY.LoadDataSource(src);
-								break;
-							case 3:
-								iGraph = modPLOTSY.LoadGraphTemplate(f);
-								break;
+									// iGraph is overwritten for each file, so after a multi-file open
+									// only the last loaded graph is shown.
+									iGraph = modPLOTSY.LoadGraphTemplate(f);
+									break;
+								case 2:
+									src = modPLOTSY.GetDataSource(f, this.lstDataSource, null);
+									modPLOTSY.LoadDataSource(src);
+									break;
+								case 3:
+									iGraph = modPLOTSY.LoadGraphTemplate(f);
+									break;
+							}
 						}
 					}
 				}
+			} finally {
+				// The dialog is disposed even when a loader throws.
+				frm.Dispose();
 			}
-
-			// The dialog is disposed only on the normal path. An exception thrown by a loader
-			// skips this line.
-			frm.Dispose();
 			// -1 means no graph template was loaded, either because none was chosen or because the
 			// dialog was cancelled. In that case the display is left unchanged.
 			if (iGraph > -1) {
@@ -737,8 +738,9 @@ namespace Plotsy {
 			this.butThemes.Enabled = flgHasThemes;
 			this.tsbThemes.Enabled = flgHasThemes;
 			// The series and theme buttons share a place, and exactly one is visible for a
-			// selected template. With no selection their visibility is left as it was.
-			if (this.lstGraphTemplate.SelectedIndex != -1) {
+			// selected template. With no selection, or one past the end of Graph, their
+			// visibility is left as it was.
+			if (this.lstGraphTemplate.SelectedIndex != -1 & this.lstGraphTemplate.SelectedIndex <= modPLOTSY.Graph.GetUpperBound(0)) {
 				this.butSeries.Visible = modPLOTSY.Graph[this.lstGraphTemplate.SelectedIndex].defThemeColID == -1;
 				this.butThemes.Visible = modPLOTSY.Graph[this.lstGraphTemplate.SelectedIndex].defThemeColID != -1;
 			}
@@ -848,7 +850,7 @@ namespace Plotsy {
 		}
 
 		private modPLOTSY.clsGraph SelectedGraph {
-			get { return this.lstGraphTemplate.SelectedIndex > -1 ? modPLOTSY.Graph[this.lstGraphTemplate.SelectedIndex] : null; }
+			get { return this.lstGraphTemplate.SelectedIndex > -1 && this.lstGraphTemplate.SelectedIndex < modPLOTSY.Graph.Length ? modPLOTSY.Graph[this.lstGraphTemplate.SelectedIndex] : null; }
 		}
 
 		/// <summary>
