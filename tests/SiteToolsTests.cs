@@ -244,7 +244,6 @@ public class SiteToolsTests
             }
             Assert.Equal("not specified", Report("Curves Developed For:"));
             Assert.Equal(modSINDEX.calcHeight(lookup.cCurv.cidx, 25, 60, modSINDEX.calcY2BH(lookup.cCurv.cidx, 25), AgeType.Total).ToString("0.00"), Out(frm, 1));
-            Priv.Get<CheckBox>(frm, "chkConvert").Checked = false;
 
             Pref.AgeType = modSiteTools.cAge[1];
             Pref.SiteIndexEstMeth = modSINDEX.eEstimate.Direct;
