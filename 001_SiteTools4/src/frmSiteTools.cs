@@ -13,8 +13,8 @@ namespace SiteTools4
             checked
             {
                 // Zero length arrays clear any earlier results before this run fills them.
-                cInteractive.Header = new string[-1 + 1, -1 + 1];
-                cInteractive.Data = new double[-1 + 1, -1 + 1];
+                cInteractive.Header = new string[0, 0];
+                cInteractive.Data = new double[0, 0];
                 modSiteTools.clsCalc calc = (modSiteTools.clsCalc)this.cmbMethod.SelectedItem;
                 modSINDEXspecies.clsAllSpecies allSpecies;
                 modSINDEXspecies.clsSiteSpecies siteSpecies;
@@ -171,8 +171,8 @@ namespace SiteTools4
                 if (eView == eViewMode.Simple)
                 {
                     // update the simple interactive window values
-                    cInteractive.Data = new double[-1 + 1, -1 + 1];
-                    cInteractive.Cols = new modReport.clsCol[-1 + 1];
+                    cInteractive.Data = new double[0, 0];
+                    cInteractive.Cols = new modReport.clsCol[0];
                     double y2bh = 0.0;
                     string result = "";
                     if (calc.eICalc == modSiteTools.eICalc.SiteAgeHeight)
@@ -302,8 +302,8 @@ namespace SiteTools4
                     }
                     else
                     {
-                        cInteractive.ConvSpec = new string[-1 + 1];
-                        cInteractive.ConvSI = new double[-1 + 1];
+                        cInteractive.ConvSpec = new string[0];
+                        cInteractive.ConvSI = new double[0];
                     }
                     if (cInteractive.calcConvert)
                     {
@@ -321,7 +321,7 @@ namespace SiteTools4
                     cInteractive.AddHeader("Table:", calc.ToString());
                     int addY2BHColumn = 0;
                     int addY2BHRow = 0;
-                    cInteractive.Cols = new modReport.clsCol[0 + 1];
+                    cInteractive.Cols = new modReport.clsCol[1];
                     if (calc.eInputX != modSiteTools.eFieldsIn.none)
                     {
                         cInteractive.Cols[0] = new modReport.clsCol(modSiteTools.sFields[(int)calc.eInputX], modSiteTools.sFieldUnits[(int)calc.eInputX], this.sFormatInOut[(int)calc.eInputX], 600);
@@ -347,19 +347,19 @@ namespace SiteTools4
                         foreach (double yValue in values)
                         {
                             // One column is added per Y value after the X column at index 0.
-                            cInteractive.Cols = (modReport.clsCol[])Utils.CopyArray(cInteractive.Cols, new modReport.clsCol[cInteractive.Cols.GetUpperBound(0) + 1 + 1]);
+                            cInteractive.Cols = (modReport.clsCol[])Utils.CopyArray(cInteractive.Cols, new modReport.clsCol[cInteractive.Cols.Length + 1]);
                             cInteractive.Cols[cInteractive.Cols.GetUpperBound(0)] = new modReport.clsCol(yValue.ToString(this.sFormatInOut[(int)calc.eInputY]), modSiteTools.sFieldUnits[(int)calc.eOutput], this.sFormatInOut[(int)calc.eOutput], 600);
                         }
                     }
                     else
                     {
-                        cInteractive.Cols = (modReport.clsCol[])Utils.CopyArray(cInteractive.Cols, new modReport.clsCol[cInteractive.Cols.GetUpperBound(0) + 1 + 1]);
+                        cInteractive.Cols = (modReport.clsCol[])Utils.CopyArray(cInteractive.Cols, new modReport.clsCol[cInteractive.Cols.Length + 1]);
                         // With no Y input there is a single result column.
                         cInteractive.Cols[1] = new modReport.clsCol("", "yrs", modColumns.cPref.sFormatAge, 600);
                     }
                     // vals is indexed by eFieldsIn. Slot 0 is read as height, 1 as age and 2 as
                     // site index, and slot 3 matches the Y2BH units used for the added column.
-                    double[] vals = new double[3 + 1];
+                    double[] vals = new double[4];
                     if (calc.eInputX == modSiteTools.eFieldsIn.SiteIndex)
                     {
                         if (calc.eICalc == modSiteTools.eICalc.HeightoldAgeSite)
@@ -404,17 +404,17 @@ namespace SiteTools4
                             {
                                 vals[(int)calc.eInputZ] = cInteractive.cRange[(int)calc.eInputZ].SelectedValue;
                             }
-                            double[] xValues = new double[-1 + 1];
+                            double[] xValues = new double[0];
                             if (calc.eInputX != modSiteTools.eFieldsIn.none)
                             {
                                 xValues = cInteractive.cRange[(int)calc.eInputX].Values;
                             }
-                            double[] yValues = new double[-1 + 1];
+                            double[] yValues = new double[0];
                             if (calc.eInputY == modSiteTools.eFieldsIn.none)
                             {
                                 // A single dummy Y value makes the inner loop run once per row.
-                                yValues = new double[0 + 1];
-                                yValues[-1 + 1] = 0.0;
+                                yValues = new double[1];
+                                yValues[0] = 0.0;
                             }
                             else
                             {
@@ -575,8 +575,6 @@ namespace SiteTools4
                         }
                     }
                 }
-                // This clears only the local reference. modColumns.cInteractive keeps the results.
-                cInteractive = null;
             }
         }
 
@@ -622,12 +620,10 @@ namespace SiteTools4
 
         private void prnTable_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs ev)
         {
-            int dxLot;
-            int dyLot;
             checked
             {
-                dxLot = 0;
-                dyLot = 0;
+                int dxLot = 0;
+                int dyLot = 0;
                 int heightLot = (this.prnTable.PrinterSettings.DefaultPageSettings.PaperSize.Height - 150) * 10;
                 if (this.prnTable.DefaultPageSettings.Landscape)
                 {
@@ -680,8 +676,7 @@ namespace SiteTools4
 
         private void mncCopy_Click(object sender, EventArgs e)
         {
-            string stext = "";
-            stext = this.hlMain.SelectedToText();
+            string stext = this.hlMain.SelectedToText();
             // An empty selection falls back to the whole report text. A message is shown only when
             // that is empty too.
             if (Operators.CompareString(stext, "", true) == 0)
