@@ -368,7 +368,7 @@ namespace SiteTools4
                             // The new length is the old count plus one, giving a trailing Y2BH
                             // column.
                             cInteractive.Cols = (modReport.clsCol[])Utils.CopyArray(cInteractive.Cols, new modReport.clsCol[addY2BHColumn + cInteractive.Cols.GetUpperBound(0) + 1]);
-                            cInteractive.Cols[cInteractive.Cols.GetUpperBound(0)] = new modReport.clsCol("Y2BH", modSiteTools.sFieldUnits[3], this.sFormatInOut[3], 600);
+                            cInteractive.Cols[cInteractive.Cols.GetUpperBound(0)] = new modReport.clsCol("Y2BH", modSiteTools.sFieldUnits[(int)modSiteTools.eFieldsIn.Y2BH], this.sFormatInOut[(int)modSiteTools.eFieldsIn.Y2BH], 600);
                         }
                     }
                     else if (calc.eInputY == modSiteTools.eFieldsIn.SiteIndex && (calc.eICalc == modSiteTools.eICalc.YearsToBH | calc.eICalc == modSiteTools.eICalc.HeightoldAgeSite))
@@ -379,14 +379,14 @@ namespace SiteTools4
                     }
                     // Years to breast height is found once for each site range value and reused
                     // across the table.
-                    double[] y2bhBySite = new double[cInteractive.cRange[2].Values.GetUpperBound(0) + 1];
-                    int lastSite = cInteractive.cRange[2].Values.GetUpperBound(0);
+                    double[] y2bhBySite = new double[cInteractive.cRange[(int)modSiteTools.eFieldsIn.SiteIndex].Values.GetUpperBound(0) + 1];
+                    int lastSite = cInteractive.cRange[(int)modSiteTools.eFieldsIn.SiteIndex].Values.GetUpperBound(0);
                     // With no curve nothing is calculated, as the curve test below decides.
                     if (curve is object)
                     {
                         for (int i = 0; i <= lastSite; i++)
                         {
-                            y2bhBySite[i] = modSINDEX.calcY2BH(curve.cidx, cInteractive.cRange[2].Values[i]);
+                            y2bhBySite[i] = modSINDEX.calcY2BH(curve.cidx, cInteractive.cRange[(int)modSiteTools.eFieldsIn.SiteIndex].Values[i]);
                         }
                     }
 
@@ -581,7 +581,7 @@ namespace SiteTools4
         private void ShowCalcuTable()
         {
             // Tab 2 is the batch view, which draws its own report.
-            if (this.tabsMain.SelectedIndex != 2)
+            if (this.tabsMain.SelectedIndex != (int)eViewMode.Batch)
             {
                 this.CalcCalcuTable();
                 this.InteractiveToReport();
@@ -701,7 +701,7 @@ namespace SiteTools4
 
         private void MakeFullReport()
         {
-            if (this.tabsMain.SelectedIndex == 2)
+            if (this.tabsMain.SelectedIndex == (int)eViewMode.Batch)
             {
                 checked
                 {
@@ -1030,7 +1030,7 @@ namespace SiteTools4
             modColumns.cBatch.curFileID = modColumns.cBatch.cFiles.Length - 1;
             modColumns.cBatch.cFiles[modColumns.cBatch.curFileID] = file;
             this.CalcBatch(modColumns.cPref, true, modColumns.cBatch.curFileID);
-            this.tabsMain.SelectedIndex = 2;
+            this.tabsMain.SelectedIndex = (int)eViewMode.Batch;
             this.DrawBatch();
         }
 
