@@ -631,77 +631,73 @@ namespace Plotsy {
 		/// dialog starts on.
 		/// </summary>
 		private void tsOpenGraph_Click(object sender, global::System.EventArgs e) {
-			var frm = new global::System.Windows.Forms.OpenFileDialog();
-			modPLOTSY.clsDataSource src;
+			var dia = new global::System.Windows.Forms.OpenFileDialog();
+			modPLOTSY.clsDataSource src = null;
 			int iGraph = -1;
-			src = null;
 
-			frm.Filter = "PLOTSY Graph (*.gph)|*.gph|PLOTSY Data Source / Regime (*.tdt;*.rgm)|*.tdt;*.rgm|PLOTSY Graph Template (*.grt)|*.grt";
-			frm.Multiselect = true;
+			dia.Filter = "PLOTSY Graph (*.gph)|*.gph|PLOTSY Data Source / Regime (*.tdt;*.rgm)|*.tdt;*.rgm|PLOTSY Graph Template (*.grt)|*.grt";
+			dia.Multiselect = true;
 			// The sender is matched by its exact runtime type name, ignoring case. A subclass of
 			// ToolStripMenuItem or ToolStripButton, or a Button, falls through to the default
 			// filter index 1.
-			object sS = sender.GetType().ToString();
-			if (Microsoft.VisualBasic.CompilerServices.Operators.CompareString(global::System.Convert.ToString(sS), "System.Windows.Forms.ToolStripMenuItem", true) == 0) {
+			string senderType = sender.GetType().ToString();
+			if (Microsoft.VisualBasic.CompilerServices.Operators.CompareString(senderType, "System.Windows.Forms.ToolStripMenuItem", true) == 0) {
 				// FilterIndex is 1-based while Tag holds a zero-based filter position, so Tag 0
 				// opens on the graph filter (1) and Tag 2 on the template filter (3). A null Tag
 				// converts to 0 and also lands on 1, but a non-numeric Tag throws.
-				frm.FilterIndex = System.Convert.ToInt16(((global::System.Windows.Forms.ToolStripMenuItem)sender).Tag) + 1;
-			} else if (Microsoft.VisualBasic.CompilerServices.Operators.CompareString(global::System.Convert.ToString(sS), "System.Windows.Forms.ToolStripButton", true) == 0) {
-				frm.FilterIndex = System.Convert.ToInt16(((global::System.Windows.Forms.ToolStripButton)sender).Tag) + 1;
+				dia.FilterIndex = System.Convert.ToInt16(((global::System.Windows.Forms.ToolStripMenuItem)sender).Tag) + 1;
+			} else if (Microsoft.VisualBasic.CompilerServices.Operators.CompareString(senderType, "System.Windows.Forms.ToolStripButton", true) == 0) {
+				dia.FilterIndex = System.Convert.ToInt16(((global::System.Windows.Forms.ToolStripButton)sender).Tag) + 1;
 			} else {
-				frm.FilterIndex = 1;
+				dia.FilterIndex = 1;
 			}
 
 			// The dialog starts in the user path held by modPLOTSY.
-			frm.InitialDirectory = modPLOTSY.pathUser;
+			dia.InitialDirectory = modPLOTSY.pathUser;
 			try {
-				if (frm.ShowDialog() == global::System.Windows.Forms.DialogResult.OK) {
-					{
-						var withBlock = frm;
-						int i;
-						var _size = withBlock.FileNames.Length - 1;
-						// FileNames is walked in the order the dialog returns it. With Multiselect
-						// this can hold several paths, and with a single pick it holds one.
-						for (i = 0; i <= _size; i++) {
-							string f = withBlock.FileNames[i];
-							// This switches on the filter the user had selected when the dialog
-							// closed, not on the filter the dialog opened with. Changing the filter
-							// inside the dialog therefore changes how every chosen file is loaded,
-							// whatever its extension.
-							switch (frm.FilterIndex) {
-								// A graph file is read twice: first as a data source into
-								// lstDataSource, then as a graph template from the same path.
-								case 1:
-									src = modPLOTSY.GetDataSource(f, this.lstDataSource, null);
-									// LoadDataSource is called before the null test, so it must cope
-									// with a null source.
-									modPLOTSY.LoadDataSource(src);
-									if (src == null) {
-										// This break only leaves the switch. The loop goes on with the
-										// next file, and the template step is skipped just for this
-										// one.
-										break;
-									}
+				if (dia.ShowDialog() == global::System.Windows.Forms.DialogResult.OK) {
+					int i;
+					var lastFile = dia.FileNames.Length - 1;
+					// FileNames is walked in the order the dialog returns it. With Multiselect
+					// this can hold several paths, and with a single pick it holds one.
+					for (i = 0; i <= lastFile; i++) {
+						string f = dia.FileNames[i];
+						// This switches on the filter the user had selected when the dialog
+						// closed, not on the filter the dialog opened with. Changing the filter
+						// inside the dialog therefore changes how every chosen file is loaded,
+						// whatever its extension.
+						switch (dia.FilterIndex) {
+							// A graph file is read twice: first as a data source into
+							// lstDataSource, then as a graph template from the same path.
+							case 1:
+								src = modPLOTSY.GetDataSource(f, this.lstDataSource, null);
+								// LoadDataSource is called before the null test, so it must cope
+								// with a null source.
+								modPLOTSY.LoadDataSource(src);
+								if (src == null) {
+									// This break only leaves the switch. The loop goes on with the
+									// next file, and the template step is skipped just for this
+									// one.
+									break;
+								}
 
-									// iGraph is overwritten for each file, so after a multi-file open
-									// only the last loaded graph is shown.
-									iGraph = modPLOTSY.LoadGraphTemplate(f);
-									break;
-								case 2:
-									src = modPLOTSY.GetDataSource(f, this.lstDataSource, null);
-									modPLOTSY.LoadDataSource(src);
-									break;
-								case 3:
-									iGraph = modPLOTSY.LoadGraphTemplate(f);
-									break;
-							}
+								// iGraph is overwritten for each file, so after a multi-file open
+								// only the last loaded graph is shown.
+								iGraph = modPLOTSY.LoadGraphTemplate(f);
+								break;
+							case 2:
+								src = modPLOTSY.GetDataSource(f, this.lstDataSource, null);
+								modPLOTSY.LoadDataSource(src);
+								break;
+							case 3:
+								iGraph = modPLOTSY.LoadGraphTemplate(f);
+								break;
 						}
 					}
 				}
 			} finally {
 				// The dialog is disposed even when a loader throws.
-				frm.Dispose();
+				dia.Dispose();
 			}
 			// -1 means no graph template was loaded, either because none was chosen or because the
 			// dialog was cancelled. In that case the display is left unchanged.
@@ -784,8 +780,8 @@ namespace Plotsy {
 		/// </summary>
 		private void RefreshLayout() {
 			int i;
-			var _last = modPLOTSY.Layouts.GetUpperBound(0);
-			for (i = 0; i <= _last; i++) {
+			var lastLayout = modPLOTSY.Layouts.GetUpperBound(0);
+			for (i = 0; i <= lastLayout; i++) {
 				// An in-place write is used for existing slots so the current SelectedIndex
 				// survives a refresh.
 				if (i >= this.cmbLayout.Items.Count) {
