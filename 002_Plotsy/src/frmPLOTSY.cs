@@ -1,6 +1,4 @@
 namespace Plotsy {
-	[Microsoft.VisualBasic.CompilerServices.OptionText]
-	[global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
 	public partial class frmPLOTSY : global::System.Windows.Forms.Form {
 		/// <summary>
 		/// This button shares cmdGraphTypeNew_Click with tscNewGraphTemplate, so both create a
