@@ -123,7 +123,6 @@ namespace SiteTools4
                     cInteractive.AddHeader("Location:", modColumns.cPref.Loc.sName);
                 }
                 cInteractive.AddHeader("Regeneration:", modColumns.cPref.Rgn.sName);
-                string curveName;
                 if (allSpecies is null)
                 {
                     cInteractive.AddHeader("Species:", siteSpecies.name);
@@ -143,7 +142,7 @@ namespace SiteTools4
                         cInteractive.Desc = cInteractive.Desc + "-" + siteSpecies.code;
                     }
                 }
-                curveName = "n/a";
+                string curveName = "n/a";
                 if (curve is object)
                 {
                     curveName = curve.CurveName;
